@@ -1,0 +1,135 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.Networking;
+using UnityEngine.UI;
+
+public class TestGet : MonoBehaviour
+{
+    public static string ServerRootUrl = "http://192.168.31.50:9999";
+    public static string ServerUrl_TX = ServerRootUrl + "/idiom/withdrawDeposit/returnMoney";
+    
+    public Image image;
+    public bool start = false;
+    private UnityWebRequest mWebRequest;
+    private UnityWebRequestAsyncOperation mAsyncOperation;
+    private bool requestDone;
+
+    // Start is called before the first frame update
+    void Start()
+    {
+        string url = "https://avatar.example/mmopen/vi_32/sample/132";
+        
+        GetTexture(url,null);
+    }
+    
+    private void OnResponse(AsyncOperation op)
+    {
+        bool isError = mWebRequest.isHttpError || mWebRequest.isNetworkError;
+        Debug.Log("---1---OnWxLogLogIn  " + isError + "   "+ mWebRequest.downloadHandler.text );
+    }
+
+    // Update is called once per frame
+    void Update()
+    {
+    }
+    
+        /// <summary>
+        /// Texture 异步
+        /// </summary>
+        /// <param name="url"></param>
+        /// <param name="completed"></param>
+        public void GetTexture(string url, Action<Texture2D> completed)
+        {
+            // The using block disposes the request on every exit, including the early return
+            // inside the loop.
+            using (var request = new UnityWebRequest(url))
+            {
+                // UnityWebRequest.timeout is measured in seconds.
+                request.timeout = 3000;
+                request.downloadHandler = new DownloadHandlerBuffer();
+                request.SendWebRequest();
+                int xx = 0;
+                // Polls isDone without yielding, so this call blocks the frame until the request
+                // finishes or the poll limit is hit.
+                while (!request.isDone)
+                {
+                    Debug.Log("---------123--"+xx++);
+                    // After 9999 polls it returns without invoking completed, so callers get no
+                    // callback on this path.
+                    if (xx >= 9999)
+                    {
+                        Debug.Log("--------time--");
+                        return;
+                    }
+                }
+
+                if (!Internal_CheckError(request))
+                {
+                    Debug.Log("-------123-------");
+                    // On success the image is written to the Image's sprite; completed is not
+                    // invoked on this path.
+                    StartCoroutine(getwindowresult(request.downloadHandler.data));
+                }
+                else
+                {
+                    Debug.Log("-------123-----3--");
+                    Debug.Log(request.error);
+                    // On error, callers receive null instead of a texture.
+                    completed?.Invoke(null);
+                }
+            }
+        }
+        /// <summary>
+        /// Returns true for a network or HTTP error, after logging it; otherwise returns false.
+        /// </summary>
+        private static bool Internal_CheckError(UnityWebRequest request)
+        {
+            bool result = request.isNetworkError || request.isHttpError;
+            bool result2;
+            if (result)
+            {
+                    Internal_OnError(request);
+                
+                result2 = true;
+            }
+            else
+            {
+                result2 = false;
+            }
+            return result2;
+        }
+        private static void Internal_OnError(UnityWebRequest request)
+        {
+            Debug.Log("-------Internal_CheckError---123--");
+            Debug.LogError("HttpUtils Error:" + request.error);
+        }
+
+    private IEnumerator getwindowresult(byte[] bytes)
+    {
+        int width = 1080;
+        int height = 640;
+        Texture2D texture = new Texture2D(width, height);
+        // LoadImage resizes the texture to the decoded image, so the 1080 by 640 starting size is
+        // replaced.
+        texture.LoadImage(bytes);
+        yield return new WaitForSeconds(0.01f);
+        // The rect covers the whole decoded texture, and the pivot is at its centre.
+        Sprite sprite = Sprite.Create(texture, new Rect(0, 0, texture.width, texture.height), new Vector2(0.5f, 0.5f));
+        image.sprite = sprite;
+        yield return new WaitForSeconds(0.01f);
+        
+        // Releases assets that nothing references any more, such as textures from sprites that
+        // have been replaced.
+        Resources.UnloadUnusedAssets();
+    }
+
+    private class AcceptAllCertificate : CertificateHandler
+    {
+        protected override bool ValidateCertificate(byte[] certificateData)
+        {
+            return base.ValidateCertificate(certificateData);
+        }
+    }
+}

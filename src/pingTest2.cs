@@ -1,0 +1,41 @@
+using System.Net;
+using UnityEngine;
+using UnityEngine.UI;
+
+public class pingTest2 : MonoBehaviour
+{
+   	private Ping ping;
+	private float delayTime;
+
+	private void Awake()
+	{
+		this.SendPing();
+	}
+
+	void Start () {
+    }
+    private  string IP = "192.168.1.1";
+    // Update is called once per frame
+    void Update()
+    {
+		// When a ping completes, its time is stored and the next ping is scheduled 0.1 s later,
+		// forming a loop.
+		if (this.ping != null && this.ping.isDone)
+		{
+			this.delayTime = (float)this.ping.time;
+			this.ping.DestroyPing();
+			this.ping = null;
+   			Debug.Log(">>>>>>>>>>>123123123123");
+			base.Invoke("SendPing", 0.1f);
+		}
+    }
+
+  		private void SendPing()
+		{
+		    // Host resolved synchronously; the first address returned is pinged.
+		    IPAddress ipAddress = Dns.GetHostEntry("www.baidu.com").AddressList[0];
+            Debug.Log(ipAddress.ToString());
+            this.ping = new Ping(ipAddress.ToString());
+   			Debug.Log("--------123---");
+		}
+}
