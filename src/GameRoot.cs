@@ -1,5 +1,4 @@
 using Framework;
-using cfg;
 using UnityEngine;
 
 public class GameRoot : MonoBehaviour
@@ -25,5 +24,10 @@ public class GameRoot : MonoBehaviour
             EventManager.Instance.BroadCastEvent(GameEventType.GM, 2);
         if (Input.GetKeyDown(KeyCode.L))
             EventManager.Instance.BroadCastEvent(GameEventType.GM, 3);
+    }
+
+    void OnDestroy()
+    {
+        AppEntry.OnDestroy();
     }
 }

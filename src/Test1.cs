@@ -1,4 +1,3 @@
-using cfg.common;
 using Framework;
 using VELBEVEX;
 using UnityEngine;

@@ -15,12 +15,11 @@ public class TestGet : MonoBehaviour
     private UnityWebRequest mWebRequest;
     private UnityWebRequestAsyncOperation mAsyncOperation;
     private bool requestDone;
+    public string url = "https://avatar.example/mmopen/vi_32/sample/132";
 
     // Start is called before the first frame update
     void Start()
     {
-        string url = "https://avatar.example/mmopen/vi_32/sample/132";
-        
         GetTexture(url,null);
     }
     

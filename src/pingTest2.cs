@@ -15,6 +15,7 @@ public class pingTest2 : MonoBehaviour
 	void Start () {
     }
     private  string IP = "192.168.1.1";
+    public string Host = "www.baidu.com";
     // Update is called once per frame
     void Update()
     {
@@ -33,7 +34,7 @@ public class pingTest2 : MonoBehaviour
   		private void SendPing()
 		{
 		    // Host resolved synchronously; the first address returned is pinged.
-		    IPAddress ipAddress = Dns.GetHostEntry("www.baidu.com").AddressList[0];
+		    IPAddress ipAddress = Dns.GetHostEntry(Host).AddressList[0];
             Debug.Log(ipAddress.ToString());
             this.ping = new Ping(ipAddress.ToString());
    			Debug.Log("--------123---");

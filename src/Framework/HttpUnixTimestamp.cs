@@ -9,7 +9,7 @@ namespace Framework
 {
     public class HttpUnixTimestamp
     {
-        const string url1 = "https://www.baidu.com";
+        public static string url1 = "https://www.baidu.com";
 
         Action<long> m_TimeCallback;
         Coroutine coroutine;

@@ -16,10 +16,9 @@ using UnityEngine.Events;
 using UnityEngine.Networking;
 using Debug = UnityEngine.Debug;
 using AppDomain = ILRuntime.Runtime.Enviorment.AppDomain;
-using VELBEVEX.HttpUtils;
+using static VELBEVEX.HttpUtils;
 using Framework.SDK;
 using VELBEVEX;
-using VELBEVEX.Localization.Components;
 
 
 namespace Framework
@@ -412,7 +411,7 @@ namespace Framework
             m_appdomain.DelegateManager.RegisterMethodDelegate<RollVerticalGroup2Item, GameObject>();
             m_appdomain.DelegateManager.RegisterMethodDelegate<UnityEngine.UI.Button>();
             m_appdomain.DelegateManager.RegisterMethodDelegate<ILRuntime.Runtime.Intepreter.ILTypeInstance>();
-            m_appdomain.DelegateManager.RegisterMethodDelegate<Framework.RollVerticalGroup2Item>();
+            m_appdomain.DelegateManager.RegisterMethodDelegate<RollVerticalGroup2Item>();
             m_appdomain.DelegateManager.RegisterMethodDelegate<UnityEngine.UI.Text>();
             m_appdomain.DelegateManager.RegisterMethodDelegate<SDKMsg>();
             //Func

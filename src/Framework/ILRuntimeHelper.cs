@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using ILRuntime.CLR.TypeSystem;
-using ILRuntime.Reflection;
 using UnityEngine;
 
 namespace Framework

@@ -1,6 +1,5 @@
 using System;
 using System.Threading.Tasks;
-using LHFramework.Core;
 using UnityEngine;
 
 namespace Framework
@@ -11,6 +10,7 @@ namespace Framework
     /// </summary>
     public class NetConnected : SingletonBase<NetConnected>
     {
+        public static string Host = "www.baidu.com";
         /// <summary>
         /// 连接状态
         /// </summary>
@@ -82,7 +82,7 @@ namespace Framework
                 MonoSingleton<TimeManager>.Instance.StartStopwatch(100, true, "default");
                 try
                 {
-                    var ipHostInfo = System.Net.Dns.GetHostEntry("www.baidu.com");
+                    var ipHostInfo = System.Net.Dns.GetHostEntry(Host);
 
                     // Only the first address is pinged. An empty list throws here and is caught,
                     // which leaves isIpHostInfo false.

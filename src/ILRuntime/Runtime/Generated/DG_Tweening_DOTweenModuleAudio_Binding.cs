@@ -1,5 +1,7 @@
 using System;
+using System.Collections.Generic;
 using System.Reflection;
+using ILRuntime.CLR.Utils;
 
 namespace ILRuntime.Runtime.Generated
 {
@@ -19,6 +21,29 @@ namespace ILRuntime.Runtime.Generated
             // makes method null.
             method = type.GetMethod("DOFade", flag, null, args, null);
             app.RegisterCLRMethodRedirection(method, DOFade_0);
+        }
+
+        static ILRuntime.Runtime.Stack.StackObject* DOFade_0(ILRuntime.Runtime.Intepreter.ILIntepreter __intp, ILRuntime.Runtime.Stack.StackObject* __esp, IList<object> __mStack, ILRuntime.CLR.Method.CLRMethod __method, bool isNewObj)
+        {
+            ILRuntime.Runtime.Enviorment.AppDomain __domain = __intp.AppDomain;
+            ILRuntime.Runtime.Stack.StackObject* ptr_of_this_method;
+            // Three arguments take three slots. The lowest of them receives the returned Tween.
+            ILRuntime.Runtime.Stack.StackObject* __ret = ILRuntime.Runtime.Intepreter.ILIntepreter.Minus(__esp, 3);
+
+            // A float is held inline in the slot's Value, so there is no object to convert or free.
+            ptr_of_this_method = ILRuntime.Runtime.Intepreter.ILIntepreter.Minus(__esp, 1);
+            System.Single @duration = *(float*)&ptr_of_this_method->Value;
+
+            ptr_of_this_method = ILRuntime.Runtime.Intepreter.ILIntepreter.Minus(__esp, 2);
+            System.Single @endValue = *(float*)&ptr_of_this_method->Value;
+
+            ptr_of_this_method = ILRuntime.Runtime.Intepreter.ILIntepreter.Minus(__esp, 3);
+            UnityEngine.AudioSource @target = (UnityEngine.AudioSource)typeof(UnityEngine.AudioSource).CheckCLRTypes((System.Object)ILRuntime.Runtime.Stack.StackObject.ToObject(ptr_of_this_method, __domain, __mStack));
+            __intp.Free(ptr_of_this_method);
+
+            var result_of_this_method = DG.Tweening.DOTweenModuleAudio.DOFade(@target, @endValue, @duration);
+
+            return ILRuntime.Runtime.Intepreter.ILIntepreter.PushObject(__ret, __mStack, result_of_this_method);
         }
     }
 }

@@ -1,0 +1,9 @@
+namespace Framework
+{
+    /// <summary>
+    /// The GameObject pool module.
+    /// </summary>
+    public interface IGameObjectPool : IModule
+    {
+    }
+}

@@ -1,0 +1,10 @@
+namespace VELBEVEX
+{
+    /// <summary>
+    /// Told when the animator leaves a state.
+    /// </summary>
+    public interface IFSMStateExitCallBack
+    {
+        void OnStateExit(FSMType type);
+    }
+}
