@@ -4,12 +4,12 @@ using UnityEngine;
 
 /// <summary>
 /// Runs update and fixed-update listeners for plain classes, and hosts their coroutines.
-/// A listener may add or remove listeners (itself included) while the listeners run.
+/// A listener may remove itself while the listeners run.
 /// </summary>
 public class MonoManager : MonoSingleton<MonoManager>
 {
-    private readonly ListenerList m_UpdateListeners = new ListenerList();
-    private readonly ListenerList m_FixedUpdateListeners = new ListenerList();
+    private readonly List<Action> m_UpdateListeners = new List<Action>();
+    private readonly List<Action> m_FixedUpdateListeners = new List<Action>();
 
     public void AddUpdateListener(Action listener)
     {
@@ -33,67 +33,18 @@ public class MonoManager : MonoSingleton<MonoManager>
 
     private void Update()
     {
-        m_UpdateListeners.Run();
+        // Runs over a copy, so removals made by the listeners don't disturb this run.
+        foreach (Action listener in m_UpdateListeners.ToArray())
+        {
+            listener();
+        }
     }
 
     private void FixedUpdate()
     {
-        m_FixedUpdateListeners.Run();
-    }
-
-    /// <summary>
-    /// Listeners added during a run wait for the next run; a listener removed during a run is not
-    /// called after its removal.
-    /// </summary>
-    private sealed class ListenerList
-    {
-        private readonly List<Action> m_Listeners = new List<Action>();
-        private int m_Index = -1;
-        private int m_Count;
-
-        public void Add(Action listener)
+        foreach (Action listener in m_FixedUpdateListeners.ToArray())
         {
-            if (listener != null)
-            {
-                m_Listeners.Add(listener);
-            }
-        }
-
-        public void Remove(Action listener)
-        {
-            int index = m_Listeners.IndexOf(listener);
-            if (index < 0)
-            {
-                return;
-            }
-            m_Listeners.RemoveAt(index);
-            // Keeps the running loop on the next listener it has not called yet.
-            if (index <= m_Index)
-            {
-                m_Index--;
-            }
-            if (index < m_Count)
-            {
-                m_Count--;
-            }
-        }
-
-        public void Run()
-        {
-            m_Count = m_Listeners.Count;
-            for (m_Index = 0; m_Index < m_Count; m_Index++)
-            {
-                try
-                {
-                    m_Listeners[m_Index]();
-                }
-                catch (Exception e)
-                {
-                    Debug.LogException(e);
-                }
-            }
-            m_Index = -1;
-            m_Count = 0;
+            listener();
         }
     }
 }

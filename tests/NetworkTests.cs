@@ -129,14 +129,15 @@ public class NetworkTests : EngineTest
             script.url = server.Url;
             script.image = Add<Image>();
             go.SetActive(true);
-            Frames(1);
-            for (int i = 0; i < 20 && script.image.sprite == null; i++)
+            // GetTexture gives up after a fixed number of polls within the frame: a late answer
+            // is asked for again.
+            for (int i = 0; i < 200 && script.image.sprite == null; i++)
             {
-                if (Logged("--------time--"))
+                if (i > 0)
                 {
                     script.GetTexture(server.Url, null);
                 }
-                Frames(5);
+                Frames(3);
             }
 
             Assert.Equal(32, script.image.sprite.rect.width);

@@ -106,7 +106,7 @@ public abstract class EngineTest : IDisposable, ILogHandler
 }
 
 /// <summary>
-/// A one-connection-at-a-time HTTP server on 127.0.0.1 whose answers the test writes whole, so it
+/// A small HTTP server on 127.0.0.1 whose answers the test writes whole, so it
 /// can leave out any header (HttpListener always sends Date).
 /// </summary>
 public sealed class LocalServer : IDisposable
@@ -138,33 +138,46 @@ public sealed class LocalServer : IDisposable
         {
             while (true)
             {
-                using (TcpClient client = m_Listener.AcceptTcpClient())
-                using (NetworkStream stream = client.GetStream())
-                {
-                    var head = new StringBuilder();
-                    while (!head.ToString().EndsWith("\r\n\r\n"))
-                    {
-                        int b = stream.ReadByte();
-                        if (b < 0) break;
-                        head.Append((char)b);
-                    }
-                    string request = head.ToString();
-                    string length = request.Split("\r\n").FirstOrDefault(l => l.StartsWith("Content-Length:", StringComparison.OrdinalIgnoreCase));
-                    byte[] body = new byte[length == null ? 0 : int.Parse(length.Substring(15).Trim())];
-                    for (int read = 0; read < body.Length;)
-                    {
-                        read += stream.Read(body, read, body.Length - read);
-                    }
-                    byte[] answer = Encoding.ASCII.GetBytes(m_Answer(request, Encoding.UTF8.GetString(body)) +
-                        "Content-Length: " + Body.Length + "\r\nConnection: close\r\n\r\n");
-                    stream.Write(answer, 0, answer.Length);
-                    stream.Write(Body, 0, Body.Length);
-                }
+                TcpClient client = m_Listener.AcceptTcpClient();
+                new Thread(() => Answer(client)) { IsBackground = true }.Start();
             }
         }
         catch (Exception)
         {
             // Stopped.
+        }
+    }
+
+    private void Answer(TcpClient client)
+    {
+        try
+        {
+            using (client)
+            using (NetworkStream stream = client.GetStream())
+            {
+                var head = new StringBuilder();
+                while (!head.ToString().EndsWith("\r\n\r\n"))
+                {
+                    int b = stream.ReadByte();
+                    if (b < 0) return;
+                    head.Append((char)b);
+                }
+                string request = head.ToString();
+                string length = request.Split("\r\n").FirstOrDefault(l => l.StartsWith("Content-Length:", StringComparison.OrdinalIgnoreCase));
+                byte[] body = new byte[length == null ? 0 : int.Parse(length.Substring(15).Trim())];
+                for (int read = 0; read < body.Length;)
+                {
+                    read += stream.Read(body, read, body.Length - read);
+                }
+                byte[] answer = Encoding.ASCII.GetBytes(m_Answer(request, Encoding.UTF8.GetString(body)) +
+                    "Content-Length: " + Body.Length + "\r\nConnection: close\r\n\r\n");
+                stream.Write(answer, 0, answer.Length);
+                stream.Write(Body, 0, Body.Length);
+            }
+        }
+        catch (Exception)
+        {
+            // The client gave up on this request.
         }
     }
 

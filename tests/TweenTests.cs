@@ -40,8 +40,8 @@ public class TweenTests : EngineTest
         for (int i = 0; i < 30; i++)
         {
             Frames(1, 0.01f);
-            low = Mathf.Min(low, rect.anchoredPosition.y);
-            high = Mathf.Max(high, rect.anchoredPosition.y);
+            low = System.Math.Min(low, rect.anchoredPosition.y);
+            high = System.Math.Max(high, rect.anchoredPosition.y);
         }
         move.Kill();
         Frames(5, 0.01f);

@@ -65,12 +65,6 @@ namespace Framework
 
         private void OnServerTime(long serverTime)
         {
-            // A header that failed to parse comes through as DateTime.MinValue's (negative) time.
-            if (serverTime <= 0)
-            {
-                Debug.LogWarning("TimeManager: invalid server time " + serverTime);
-                return;
-            }
             m_ServerOffsetSec = serverTime - DateTimeOffset.UtcNow.ToUnixTimeSeconds();
             EventManager.Instance.BroadCastEvent(GameEventType.OnNetTimeChange, serverTime);
         }
@@ -165,14 +159,7 @@ namespace Framework
                 {
                     continue;
                 }
-                try
-                {
-                    task.Callback?.Invoke();
-                }
-                catch (Exception e)
-                {
-                    Debug.LogException(e);
-                }
+                task.Callback?.Invoke();
             }
             m_DueTasks.Clear();
         }

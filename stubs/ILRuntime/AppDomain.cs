@@ -188,11 +188,8 @@ namespace ILRuntime.Runtime.Enviorment
     /// </summary>
     public class DebugService
     {
-        public int Port { get; private set; }
-
         public void StartDebugService(int port)
         {
-            Port = port;
         }
 
         /// <summary>The native stack trace of the caller.</summary>

@@ -61,7 +61,6 @@ namespace ILRuntime.CLR.Method
     /// <summary>A method as scripts see it.</summary>
     public interface IMethod
     {
-        string Name { get; }
     }
 
     /// <summary>A method of the hot-fix assembly.</summary>
@@ -73,7 +72,6 @@ namespace ILRuntime.CLR.Method
         }
 
         public MethodInfo ReflectionMethodInfo { get; }
-        public string Name { get { return ReflectionMethodInfo.Name; } }
     }
 
     /// <summary>A host method, as handed to a redirection.</summary>
@@ -86,7 +84,6 @@ namespace ILRuntime.CLR.Method
         }
 
         public MethodBase MethodInfo { get; }
-        public string Name { get { return MethodInfo.Name; } }
 
         /// <summary>The type arguments of a generic call, or null.</summary>
         public IType[] GenericArguments { get; }

@@ -77,7 +77,7 @@ namespace UnityEngine
     }
 
     /// <summary>
-    /// A script. Its message methods (Awake, OnEnable, Start, FixedUpdate, Update, LateUpdate,
+    /// A script. Its message methods (Awake, OnEnable, Start, FixedUpdate, Update,
     /// OnDisable, OnDestroy) are found by name at any access level, in base classes too.
     /// </summary>
     public class MonoBehaviour : Behaviour

@@ -9,8 +9,8 @@ namespace UnityEngine
 {
     /// <summary>
     /// What the Unity player does around the scripts: the start program and the tests call these to
-    /// run frames. Each frame: pending Starts, FixedUpdate, Update, coroutines, Invoke timers,
-    /// LateUpdate. Static methods marked [RuntimeInitializeOnLoadMethod] run once before the first
+    /// run frames. Each frame: pending Starts, FixedUpdate, Update, coroutines, Invoke timers.
+    /// Static methods marked [RuntimeInitializeOnLoadMethod] run once before the first
     /// frame. Everything here runs on the caller's (main) thread.
     /// </summary>
     public static class EngineHost
@@ -65,7 +65,6 @@ namespace UnityEngine
             SendToStarted(Message.Update);
             CoroutineRunner.TickCoroutines();
             CoroutineRunner.TickInvokes();
-            SendToStarted(Message.LateUpdate);
 
             lock (s_KeyLock)
             {

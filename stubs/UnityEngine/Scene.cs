@@ -14,7 +14,6 @@ namespace UnityEngine
         Start,
         FixedUpdate,
         Update,
-        LateUpdate,
         OnDisable,
         OnDestroy,
     }
