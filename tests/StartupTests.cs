@@ -28,6 +28,7 @@ public class StartupTests : EngineTest
         Assert.IsType<ResourcesManager>(GameFrameworkEntry.GetModel<IResourcesManager>());
         Assert.IsType<GameObjectPool>(GameFrameworkEntry.GetModel<IGameObjectPool>());
         Assert.True(Logged("Hot-fix started"));
+        Assert.True(Logged("SDKManager.Init"));
         // NetConnected's heartbeat runs: it resolves its host on the next ticks.
         FramesUntil(() => Logged("[Log] 127.0.0.1"));
     }

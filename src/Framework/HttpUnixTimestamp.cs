@@ -9,6 +9,9 @@ namespace Framework
 {
     public class HttpUnixTimestamp
     {
+        /// <summary>
+        /// The URL whose Date header gives the server time; a setting, so a run can point it elsewhere.
+        /// </summary>
         public static string url1 = "https://www.baidu.com";
 
         Action<long> m_TimeCallback;

@@ -10,6 +10,9 @@ namespace Framework
     /// </summary>
     public class NetConnected : SingletonBase<NetConnected>
     {
+        /// <summary>
+        /// The host that the heartbeat resolves and pings; a setting, so a run can point it elsewhere.
+        /// </summary>
         public static string Host = "www.baidu.com";
         /// <summary>
         /// 连接状态
