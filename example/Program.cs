@@ -31,9 +31,14 @@ public static class Program
             // Inactive while its fields are set, as a scene's serialized values are set before Awake.
             var go = new GameObject(script);
             go.SetActive(false);
-            if (go.AddComponent(type) is pingTest2 ping)
+            Component added = go.AddComponent(type);
+            if (added is pingTest2 ping)
             {
                 ping.Host = host;
+            }
+            if (added is TestGet get)
+            {
+                get.url = Environment.GetEnvironmentVariable("GAME_IMAGE_URL") ?? "http://localhost/";
             }
             go.SetActive(true);
         }
