@@ -96,10 +96,6 @@ namespace ILRuntime.Runtime.Enviorment
 
         public void RegisterCrossBindingAdaptor(CrossBindingAdaptor adaptor)
         {
-            if (adaptor == null)
-            {
-                throw new ArgumentNullException(nameof(adaptor));
-            }
             m_crossBindingAdaptors[adaptor.BaseCLRType] = adaptor;
         }
 
