@@ -462,8 +462,11 @@ public static class Utils
                 {
                     if (!func(list[i]))
                     {
-                        OnInvoke(list[i]);
                         list[offset++] = list[i];
+                    }
+                    else
+                    {
+                        OnInvoke(list[i]);
                     }
                 }
                 list.RemoveRange(offset, tagGuildListCount - offset);

@@ -73,12 +73,12 @@ public class HelperTests : EngineTest
         Assert.False(new List<int>().HasData());
 
         var list = new List<int> { 1, 2, 3, 4, 5, 6 };
-        list.RemoveFunc(x => x % 2 == 0);
-        Assert.Equal(new[] { 1, 3, 5 }, list);
         var invoked = new List<int>();
-        list.RemoveFunc(x => x == 3, invoked.Add);
+        list.RemoveFunc(x => x % 2 == 0, invoked.Add);
+        Assert.Equal(new[] { 1, 3, 5 }, list);
+        Assert.Equal(new[] { 2, 4, 6 }, invoked);
+        list.RemoveFunc(x => x == 3);
         Assert.Equal(new[] { 1, 5 }, list);
-        Assert.Contains(3, invoked);
         list.Swap(0, 1);
         var copy = new List<int> { 9 };
         list.CopyTo(copy);
