@@ -39,6 +39,7 @@ public static class Program
             if (added is TestGet get)
             {
                 get.url = Environment.GetEnvironmentVariable("GAME_IMAGE_URL") ?? "http://localhost/";
+                get.image = new GameObject("Image").AddComponent<UnityEngine.UI.Image>();
             }
             go.SetActive(true);
         }
