@@ -20,7 +20,7 @@ public class TestGet : MonoBehaviour
     // Start is called before the first frame update
     void Start()
     {
-        GetTexture(url,null);
+        StartCoroutine(GetTexture(url,null));
     }
     
     private void OnResponse(AsyncOperation op)
@@ -39,37 +39,38 @@ public class TestGet : MonoBehaviour
         /// </summary>
         /// <param name="url"></param>
         /// <param name="completed"></param>
-        public void GetTexture(string url, Action<Texture2D> completed)
+        public IEnumerator GetTexture(string url, Action<Texture2D> completed)
         {
-            // The using block disposes the request on every exit, including the early return
+            // The using block disposes the request on every exit, including the early yield break
             // inside the loop.
             using (var request = new UnityWebRequest(url))
             {
                 // UnityWebRequest.timeout is measured in seconds.
-                request.timeout = 3000;
+                request.timeout = 3;
                 request.downloadHandler = new DownloadHandlerBuffer();
                 request.SendWebRequest();
                 int xx = 0;
-                // Polls isDone without yielding, so this call blocks the frame until the request
-                // finishes or the poll limit is hit.
+                // Polls isDone once a frame, so frames go on until the request finishes or the poll
+                // limit is hit.
                 while (!request.isDone)
                 {
                     Debug.Log("---------123--"+xx++);
-                    // After 9999 polls it returns without invoking completed, so callers get no
+                    // After 9999 polls it ends without invoking completed, so callers get no
                     // callback on this path.
                     if (xx >= 9999)
                     {
                         Debug.Log("--------time--");
-                        return;
+                        yield break;
                     }
+                    yield return null;
                 }
 
                 if (!Internal_CheckError(request))
                 {
                     Debug.Log("-------123-------");
-                    // On success the image is written to the Image's sprite; completed is not
-                    // invoked on this path.
-                    StartCoroutine(getwindowresult(request.downloadHandler.data));
+                    // On success the image is written to the Image's sprite, then completed gets
+                    // the texture.
+                    StartCoroutine(getwindowresult(request.downloadHandler.data, completed));
                 }
                 else
                 {
@@ -105,7 +106,7 @@ public class TestGet : MonoBehaviour
             Debug.LogError("HttpUtils Error:" + request.error);
         }
 
-    private IEnumerator getwindowresult(byte[] bytes)
+    private IEnumerator getwindowresult(byte[] bytes, Action<Texture2D> completed)
     {
         int width = 1080;
         int height = 640;
@@ -117,6 +118,7 @@ public class TestGet : MonoBehaviour
         // The rect covers the whole decoded texture, and the pivot is at its centre.
         Sprite sprite = Sprite.Create(texture, new Rect(0, 0, texture.width, texture.height), new Vector2(0.5f, 0.5f));
         image.sprite = sprite;
+        completed?.Invoke(texture);
         yield return new WaitForSeconds(0.01f);
         
         // Releases assets that nothing references any more, such as textures from sprites that

@@ -39,4 +39,10 @@ public class UIAutoScaling : MonoBehaviour
     {
         sequence?.Kill();
     }
+
+    private void OnDestroy()
+    {
+        // The sequence loops forever, so it is killed with its object.
+        sequence?.Kill();
+    }
 }

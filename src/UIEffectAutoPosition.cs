@@ -54,9 +54,13 @@ public class UIEffectAutoPosition : VELBEVEX.Mono2Base {
 
     /// <summary>
     /// Scales the reference position by the parent's size change; reference width 1080, parent
-    /// 1200, x 100 becomes about 111.1. Needs a parent RectTransform and a nonzero referenceVal.
+    /// 1200, x 100 becomes about 111.1. Needs a parent RectTransform; without a captured (nonzero)
+    /// referenceVal the position is left as it is.
     /// </summary>
     private void CalcSize() {
+        if (referenceVal.x == 0 || referenceVal.y == 0) {
+            return;
+        }
         Vector2 newSize = referenceEffectsSizeVal;
         newSize.x *= (rect.rect.width / referenceVal.x);
         newSize.y *= (rect.rect.height / referenceVal.y);

@@ -33,12 +33,15 @@ public class UITurntable : MonoBehaviour
         firstRotate?.Kill();
         secondRotate?.Kill();
         action = null;
-        transform.localRotation = new Quaternion(0, 0, 0, 0);
+        transform.localRotation = Quaternion.identity;
     }
 
 
     private void StartReallyRotate()
     {
+        // A spin still running is stopped first, so only one tween drives the rotation.
+        firstRotate?.Kill();
+        secondRotate?.Kill();
         // Current z normalised to [0,360) minus the target, wrapped positive. z 30, target 90: -60
         // becomes 300.
         float rotateAngle = ((transform.localEulerAngles.z % 360) + 360) % 360 - angle;

@@ -6,6 +6,7 @@ public class pingTest2 : MonoBehaviour
 {
    	private Ping ping;
 	private float delayTime;
+	private float pingEndTime;
 
 	private void Awake()
 	{
@@ -19,9 +20,9 @@ public class pingTest2 : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-		// When a ping completes, its time is stored and the next ping is scheduled 0.1 s later,
-		// forming a loop.
-		if (this.ping != null && this.ping.isDone)
+		// When a ping completes, or has no answer after 2 s, its time (-1 without an answer) is
+		// stored and the next ping is scheduled 0.1 s later, forming a loop.
+		if (this.ping != null && (this.ping.isDone || Time.time > this.pingEndTime))
 		{
 			this.delayTime = (float)this.ping.time;
 			this.ping.DestroyPing();
@@ -37,6 +38,7 @@ public class pingTest2 : MonoBehaviour
 		    IPAddress ipAddress = Dns.GetHostEntry(Host).AddressList[0];
             Debug.Log(ipAddress.ToString());
             this.ping = new Ping(ipAddress.ToString());
+            this.pingEndTime = Time.time + 2f;
    			Debug.Log("--------123---");
 		}
 }

@@ -16,13 +16,13 @@ public class HelperTests : EngineTest
     [Fact]
     public void EachLevelReachesUnitysLogWithItsType()
     {
-        Log.Debug("d");
+        Log.Debug("d {\"a\":1}");
         Log.Info("i {0}", 1);
         Log.Warn("w");
         Log.Error("e");
         Log.Fatal("f {0}", 2);
         EditorLogger.Warn("x {0}", 3);
-        Assert.Equal(new[] { "[Log] d", "[Log] i 1", "[Warning] w", "[Error] e", "[Error] f 2" }, Lines.GetRange(0, 5));
+        Assert.Equal(new[] { "[Log] d {\"a\":1}", "[Log] i 1", "[Warning] w", "[Error] e", "[Error] f 2" }, Lines.GetRange(0, 5));
         Assert.Matches(new Regex(@"^\[Warning\] \[\d\d:\d\d:\d\d\.\d{3}\]\[WARN\]x 3$"), Lines[5]);
         Assert.Equal("Unknon LogLevel 7", LogUtility.GetLogLevelName((LogLevel)7));
 

@@ -115,30 +115,17 @@ public class NetworkTests : EngineTest
     [Fact]
     public void TestGetPutsTheDownloadedImageIntoItsImage()
     {
-        using (var server = new LocalServer((request, body) => LocalServer.Head("200 OK")))
+        // The answer comes late: GetTexture waits for it over frames.
+        using (var server = new LocalServer((request, body) => { System.Threading.Thread.Sleep(500); return LocalServer.Head("200 OK"); }))
         {
             server.Body = LocalServer.Png(32, 16);
-            // Warms the connection up, since GetTexture waits for the answer within one frame.
-            byte[] warm = null;
-            HttpUtils.GetBytes(server.Url, b => warm = b);
-            FramesUntil(() => warm != null);
-
             var go = new GameObject("TestGet");
             go.SetActive(false);
             var script = go.AddComponent<TestGet>();
             script.url = server.Url;
             script.image = Add<Image>();
             go.SetActive(true);
-            // GetTexture gives up after a fixed number of polls within the frame: a late answer
-            // is asked for again.
-            for (int i = 0; i < 200 && script.image.sprite == null; i++)
-            {
-                if (i > 0)
-                {
-                    script.GetTexture(server.Url, null);
-                }
-                Frames(3);
-            }
+            FramesUntil(() => script.image.sprite != null);
 
             Assert.Equal(32, script.image.sprite.rect.width);
             Assert.Equal(16, script.image.sprite.rect.height);

@@ -76,10 +76,8 @@ namespace Framework
         public void Log(LogLevel level, string message)
         {
 
-            // The message is passed as a format with no arguments, so a message containing literal
-            // braces such as "{0}" or "{" may fail to format; use the format overload with escaped
-            // braces if needed.
-            Debug.unityLogger.logHandler.LogFormat(GetLogType(level), null, message, Array.Empty<object>());
+            // The message is the argument of "{0}", so braces in it are logged as they are.
+            Debug.unityLogger.logHandler.LogFormat(GetLogType(level), null, "{0}", message);
         }
     }
 }

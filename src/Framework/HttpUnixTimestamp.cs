@@ -87,10 +87,17 @@ namespace Framework
                     if (Key == null)
                     {
                         Debug.Log("DATE is null");
+                        WebRequest.Dispose();
                         yield break;
                     }
-                    m_TimeCallback?.Invoke(FormattingGMT(Key));
+                    long time = FormattingGMT(Key);
+                    // A date that does not parse is skipped like a failed request.
+                    if (time != long.MinValue)
+                    {
+                        m_TimeCallback?.Invoke(time);
+                    }
                 }
+                WebRequest.Dispose();
                 // Failed requests skip the callback and just retry after the wait.
                 yield return SingletonBase<WaitForHelper>.Instance.GetWaitForSecond(1);
             }
@@ -132,10 +139,10 @@ namespace Framework
             }
             catch
             {
+                // A parse failure gives long.MinValue, which the caller skips.
+                return long.MinValue;
             }
 
-            // A parse failure is swallowed, leaving DateTime.MinValue as the value that gets
-            // converted.
             return VELBEVEX.Common.DateTimeToUnixTime(nowTime);
         }
     }

@@ -47,6 +47,7 @@ namespace Framework
             catch
             {
                 Debug.LogError("加载热更DLL失败，请确保已经通过VS打开Assets/Samples/ILRuntime/1.6/Demo/HotFix_Project/HotFix_Project.sln编译过热更DLL");
+                throw;
             }
             InitializeILRuntime();
             OnHotFixLoaded();

@@ -60,8 +60,8 @@ namespace Framework
             _heartBeatTimeout = 2000;
             _networding = true;
             MonoSingleton<MonoManager>.Instance.AddUpdateListener(MonoUpdate);
-            // First deadline is 2000 ms / 1000f = 2 s after Init, which gives the first ping time
-            // to finish.
+            // First deadline is 2000 ms / 1000f = 2 s after Init, and it is pushed on while the
+            // host is looked up, which gives the first ping time to finish.
             _curHeartBeatEndTime = Time.unscaledTime + _heartBeatTimeout / 1000f;
             isIpHostInfo = false;
             isRuning = false;
@@ -114,6 +114,7 @@ namespace Framework
             if (!isIpHostInfo)
             {
                 _monoNextTime = Time.unscaledTime + 1;
+                _curHeartBeatEndTime = Time.unscaledTime + _heartBeatTimeout / 1000f;
                 return;
             }
             // This must precede HeartBeat, which reads _IsConnected.
@@ -136,9 +137,12 @@ namespace Framework
                 _pingDelayTime = _ping.time;
                 _ping.DestroyPing();
                 _ping = null;
-                // Each finished ping pushes the deadline 2 s out, so a ping that never completes
-                // lets it lapse.
-                _curHeartBeatEndTime = Time.unscaledTime + _heartBeatTimeout / 1000f;
+                // Each answered ping pushes the deadline 2 s out, so a failed ping (time -1) or one
+                // that never completes lets it lapse.
+                if (_pingDelayTime >= 0)
+                {
+                    _curHeartBeatEndTime = Time.unscaledTime + _heartBeatTimeout / 1000f;
+                }
             }
 
             if (Time.unscaledTime > _curHeartBeatEndTime || !_IsConnected)

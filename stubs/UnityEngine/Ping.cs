@@ -5,8 +5,9 @@ using System.Threading.Tasks;
 namespace UnityEngine
 {
     /// <summary>
-    /// Sends one ICMP echo to the address on a worker. isDone turns true once a reply came back;
-    /// a ping that fails never becomes done.
+    /// Sends one ICMP echo to the address on a worker. isDone turns true once a reply came back,
+    /// or at once with time -1 when the host is unreachable; a ping that gets no answer never
+    /// becomes done.
     /// </summary>
     public sealed class Ping
     {
@@ -46,15 +47,17 @@ namespace UnityEngine
                 using (var ping = new System.Net.NetworkInformation.Ping())
                 {
                     System.Net.NetworkInformation.PingReply reply = await ping.SendPingAsync(ip, k_TimeoutMs).ConfigureAwait(false);
-                    if (reply.Status == System.Net.NetworkInformation.IPStatus.Success && !m_Destroyed)
+                    if (reply.Status != System.Net.NetworkInformation.IPStatus.TimedOut && !m_Destroyed)
                     {
-                        m_Time = (int)reply.RoundtripTime;
+                        m_Time = reply.Status == System.Net.NetworkInformation.IPStatus.Success ? (int)reply.RoundtripTime : -1;
                         m_IsDone = true;
                     }
                 }
             }
             catch (Exception)
             {
+                // The echo could not be sent: the host is unreachable.
+                m_IsDone = !m_Destroyed;
             }
         }
     }
