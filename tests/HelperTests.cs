@@ -10,7 +10,7 @@ using VELBEVEX;
 using Xunit;
 using Object = UnityEngine.Object;
 
-/// <summary>Jobs 13, 14 and 22: logging, the Utils helpers and the small helpers.</summary>
+/// <summary>Logging, the Utils helpers and the small helpers.</summary>
 public class HelperTests : EngineTest
 {
     [Fact]

@@ -8,7 +8,7 @@ using UnityEngine.UI;
 using VELBEVEX;
 using Xunit;
 
-/// <summary>Jobs 4, 5 and 11, and the network test scripts of job 21, all against 127.0.0.1.</summary>
+/// <summary>The heartbeat, server time, HTTP helpers and the network test scripts, all against 127.0.0.1.</summary>
 public class NetworkTests : EngineTest
 {
     [Fact]

@@ -6,7 +6,7 @@ using VELBEVEX;
 using Xunit;
 using Object = UnityEngine.Object;
 
-/// <summary>Jobs 9 and 10: ResourcesManager and GameObjectPool.</summary>
+/// <summary>ResourcesManager and GameObjectPool.</summary>
 public class ResourceTests : EngineTest
 {
     [Fact]

@@ -5,7 +5,7 @@ using UnityEngine.UI;
 using VELBEVEX;
 using Xunit;
 
-/// <summary>Jobs 16, 17, 19, 20 and 21: the animator relays, screen fit, layers and the scene scripts.</summary>
+/// <summary>The animator relays, screen fit, layers and the scene scripts.</summary>
 public class ScriptTests : EngineTest
 {
     private class Actor : MonoBehaviour, IFSMStateEnterCallBack, IFSMStateExitCallBack

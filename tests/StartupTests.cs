@@ -7,7 +7,7 @@ using VELBEVEX;
 using Xunit;
 using Object = UnityEngine.Object;
 
-/// <summary>Jobs 1, 2, 3 and 12: start-up, GM keys, shut-down and the hot-fix helpers.</summary>
+/// <summary>Start-up, GM keys, shut-down and the hot-fix helpers.</summary>
 public class StartupTests : EngineTest
 {
     private GameObject StartGame()

@@ -3,7 +3,7 @@ using VELBEVEX;
 using VELBEVEX.Timers;
 using Xunit;
 
-/// <summary>Jobs 6, 7, 8 and 15: delays, events, frame listeners, SemctlBool and BufferingQueue.</summary>
+/// <summary>Delays, events, frame listeners, SemctlBool and BufferingQueue.</summary>
 public class TimerEventTests : EngineTest
 {
     [Fact]

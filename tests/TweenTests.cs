@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Job 18: the tweened UI scripts, run on the stand-in's frames.</summary>
+/// <summary>The tweened UI scripts, run on the stand-in's frames.</summary>
 public class TweenTests : EngineTest
 {
     private static T AddUI<T>(Vector2 anchoredPosition) where T : Component
