@@ -8,13 +8,13 @@ public class Test1 : MonoBehaviour
     // Start is called before the first frame update
     void Start()
     {
-        var iden = Application.identifier;
-        var aa = Application.version;
-        var ver = Application.productName;
-        var com = Application.companyName;
-        Debug.Log("APPVer :" + aa);
-        Debug.Log("ProName :" + ver);
-        Debug.Log("CompName :" + com);
+        var identifier = Application.identifier;
+        var version = Application.version;
+        var productName = Application.productName;
+        var companyName = Application.companyName;
+        Debug.Log("APPVer :" + version);
+        Debug.Log("ProName :" + productName);
+        Debug.Log("CompName :" + companyName);
         // TimeStampSec is in seconds, and the next lines convert it to a readable date for
         // comparison.
         Debug.Log(TimeManager.Instance.TimeStampSec);
@@ -24,9 +24,9 @@ public class Test1 : MonoBehaviour
         Debug.Log("time2 :" + VELBEVEX.Common.UnixTimeToDateTime(TimeManager.Instance.TimeStampSec).ToString("yyyy-MM-dd HH:mm:ss",
             System.Globalization.DateTimeFormatInfo.InvariantInfo));
         // Logs the new value each time OnNetTimeChange is broadcast with a long.
-        EventManager.Instance.AddListener<long>(GameEventType.OnNetTimeChange, (long Time) =>
+        EventManager.Instance.AddListener<long>(GameEventType.OnNetTimeChange, (long time) =>
         {
-            Debug.Log(Time);
+            Debug.Log(time);
         });
     }
 

@@ -49,15 +49,15 @@ public class TestGet : MonoBehaviour
                 request.timeout = 3;
                 request.downloadHandler = new DownloadHandlerBuffer();
                 request.SendWebRequest();
-                int xx = 0;
+                int polls = 0;
                 // Polls isDone once a frame, so frames go on until the request finishes or the poll
                 // limit is hit.
                 while (!request.isDone)
                 {
-                    Debug.Log("---------123--"+xx++);
+                    Debug.Log("---------123--"+polls++);
                     // After 9999 polls it ends without invoking completed, so callers get no
                     // callback on this path.
-                    if (xx >= 9999)
+                    if (polls >= 9999)
                     {
                         Debug.Log("--------time--");
                         yield break;
@@ -70,7 +70,7 @@ public class TestGet : MonoBehaviour
                     Debug.Log("-------123-------");
                     // On success the image is written to the Image's sprite, then completed gets
                     // the texture.
-                    StartCoroutine(getwindowresult(request.downloadHandler.data, completed));
+                    StartCoroutine(IEGetBytesToSprite(request.downloadHandler.data, completed));
                 }
                 else
                 {
@@ -86,19 +86,12 @@ public class TestGet : MonoBehaviour
         /// </summary>
         private static bool Internal_CheckError(UnityWebRequest request)
         {
-            bool result = request.isNetworkError || request.isHttpError;
-            bool result2;
-            if (result)
+            if (request.isNetworkError || request.isHttpError)
             {
-                    Internal_OnError(request);
-                
-                result2 = true;
+                Internal_OnError(request);
+                return true;
             }
-            else
-            {
-                result2 = false;
-            }
-            return result2;
+            return false;
         }
         private static void Internal_OnError(UnityWebRequest request)
         {
@@ -106,7 +99,7 @@ public class TestGet : MonoBehaviour
             Debug.LogError("HttpUtils Error:" + request.error);
         }
 
-    private IEnumerator getwindowresult(byte[] bytes, Action<Texture2D> completed)
+    private IEnumerator IEGetBytesToSprite(byte[] bytes, Action<Texture2D> completed)
     {
         int width = 1080;
         int height = 640;

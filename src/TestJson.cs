@@ -11,29 +11,29 @@ public class TestJson : MonoBehaviour
 
         Debug.Log(jsonStr);
         
-        JsonData jsonData1 = JsonMapper.ToObject(jsonStr);
+        JsonData jsonData = JsonMapper.ToObject(jsonStr);
         
         Debug.Log("---123---------");
         
         // Expects the nesting message, then data, then uid; a missing key makes the indexer throw.
-        JsonData jsonData2 = jsonData1["message"];
+        JsonData message = jsonData["message"];
         
         Debug.Log("---2222---------");
         
-        JsonData jsonData3 = jsonData2["data"];
+        JsonData data = message["data"];
         
         Debug.Log("---333---------");
         
-        JsonData jsonData4 = jsonData3["uid"];
+        JsonData uidData = data["uid"];
         
-        Debug.Log(jsonData4.ToString() );
-        Debug.Log(jsonData4.ToJson() );
+        Debug.Log(uidData.ToString() );
+        Debug.Log(uidData.ToJson() );
         // Parsing the text form accepts a uid stored either as an int or as a long.
-        long uid = long.Parse(jsonData4.ToString());
+        long uid = long.Parse(uidData.ToString());
         
         
         // The cast requires avatarUrl to be a JSON string.
-        string str = (string)jsonData1["message"]["data"]["avatarUrl"];
+        string avatarUrl = (string)jsonData["message"]["data"]["avatarUrl"];
     }
 
     // Update is called once per frame
