@@ -29,18 +29,18 @@ namespace Framework
         /// </summary>
         public static T GetModel<T>() where T : class, IModule
         {
-            Type getType = typeof(T);
-            if (s_GameFindModel.TryGetValue(getType, out IModule w))
+            Type type = typeof(T);
+            if (s_GameFindModel.TryGetValue(type, out IModule module))
             {
-                return w as T;
+                return module as T;
             }
 
-            w = s_GameModel.Find(a => a is T);
+            module = s_GameModel.Find(a => a is T);
             // A miss is not cached, so a module registered later is still found.
-            if (w != null)
+            if (module != null)
             {
-                s_GameFindModel.Add(getType, w);
-                return w as T;
+                s_GameFindModel.Add(type, module);
+                return module as T;
             }
 
             return default;

@@ -75,22 +75,22 @@ namespace Framework
                 {
                     Dictionary<string, string> _headers = WebRequest.GetResponseHeaders();
                     string _header = "DATE";
-                    string Key = null;
+                    string date = null;
                     if (_headers != null && _headers.ContainsKey(_header))
                     {
-                        _headers.TryGetValue(_header, out Key);
+                        _headers.TryGetValue(_header, out date);
                     }
 
                     // A response without a DATE header ends the loop, but the coroutine handle
                     // stays set, so IsPlaying remains true and Start does nothing until Stop is
                     // called.
-                    if (Key == null)
+                    if (date == null)
                     {
                         Debug.Log("DATE is null");
                         WebRequest.Dispose();
                         yield break;
                     }
-                    long time = FormattingGMT(Key);
+                    long time = FormattingGMT(date);
                     // A date that does not parse is skipped like a failed request.
                     if (time != long.MinValue)
                     {

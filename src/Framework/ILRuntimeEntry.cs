@@ -151,8 +151,7 @@ namespace Framework
             {
                 return;
             }
-            var initializer = "Initialize";
-            var method = type.GetMethod(initializer);
+            var method = type.GetMethod("Initialize");
             if(null == method)
             {
                 return;
@@ -289,8 +288,8 @@ namespace Framework
             object __param_1 = typeof(object).CheckCLRTypes(StackObject.ToObject(ptr_of_this_method, __domain, __mStack));
             __intp.Free(ptr_of_this_method);
 
-            string type = __domain.DebugService.GetStackTrace(__intp);
-            Debug.Log(__param_1 + "\n" + type);
+            string stackTrace = __domain.DebugService.GetStackTrace(__intp);
+            Debug.Log(__param_1 + "\n" + stackTrace);
 
             return ret;
         }
@@ -302,8 +301,8 @@ namespace Framework
             object __param_1 = typeof(object).CheckCLRTypes(StackObject.ToObject(ptr_of_this_method, __domain, __mStack));
             __intp.Free(ptr_of_this_method);
 
-            string type = __domain.DebugService.GetStackTrace(__intp);
-            Debug.LogError(__param_1 + "\n" + type);
+            string stackTrace = __domain.DebugService.GetStackTrace(__intp);
+            Debug.LogError(__param_1 + "\n" + stackTrace);
 
             return ret;
         }

@@ -157,14 +157,14 @@ namespace Framework
 
                 // While the connection is down, the pending ping is dropped at most once every 2
                 // s, so a fresh one is started on the next tick.
-                if (Time.unscaledTime > _curHeartBeatEndTime2)
+                if (Time.unscaledTime > _curLostRetryEndTime)
                 {
                     if (_ping != null)
                     {
                         _ping.DestroyPing();
                     }
                     _ping = null;
-                    _curHeartBeatEndTime2 = Time.unscaledTime + _heartBeatTimeout / 1000f;
+                    _curLostRetryEndTime = Time.unscaledTime + _heartBeatTimeout / 1000f;
                     Debug.LogError(">>>>>>>>>>>>服务丢失 _IsConnected :" + _IsConnected);
                 }
             }
@@ -182,7 +182,7 @@ namespace Framework
         /// <summary>
         /// This starts at 0, so the first lost check drops the pending ping at once.
         /// </summary>
-        private float _curHeartBeatEndTime2;
+        private float _curLostRetryEndTime;
         /// <summary>
         /// 与服务器监控连接状态
         /// </summary>
