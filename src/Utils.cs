@@ -37,11 +37,11 @@ public static class Utils
     }
 
     /// <summary>
-    /// taskiID is the value returned by one of the Delay overloads.
+    /// taskID is the value returned by one of the Delay overloads.
     /// </summary>
-    public static bool CancelDelay(this object obj, ulong taskiID)
+    public static bool CancelDelay(this object obj, ulong taskID)
     {
-        return MonoSingleton<Framework.TimeManager>.Instance.DelTask(taskiID);
+        return MonoSingleton<Framework.TimeManager>.Instance.DelTask(taskID);
     }
 
     public static void SetEffectLayer(this ParticleSystem effect, int layerIndex)
@@ -133,20 +133,19 @@ public static class Utils
     {
         try
         {
-            string filePath = fileName;
             // The folder is only created when the file does not exist yet. A bare file name has an
             // empty directory part, so that check is skipped.
-            if (!File.Exists(filePath))
+            if (!File.Exists(fileName))
             {
-                string path_dir = System.IO.Path.GetDirectoryName(filePath);
+                string path_dir = System.IO.Path.GetDirectoryName(fileName);
                 if (!string.IsNullOrEmpty(path_dir) && !Directory.Exists(path_dir))
                 {
                     Directory.CreateDirectory(path_dir);
                 }
             }
             // Overwrites an existing file.
-            File.WriteAllBytes(filePath, data);
-            return filePath;
+            File.WriteAllBytes(fileName, data);
+            return fileName;
         }
         catch (Exception e)
         {
@@ -231,14 +230,14 @@ public static class Utils
 
         weight = VELBEVEX.Common.Random(weight);
 
-        int resultIndex = 0;
+        int weightSum = 0;
         // Picks the first entry whose running weight sum exceeds the roll. With weights 3 and 1,
         // rolls 0 to 2 give the first and 3 gives the second. A zero-weight entry can never be
         // picked.
         for (int i = 0; i < len; i++)
         {
-            resultIndex += list[i].Weight;
-            if (resultIndex > weight)
+            weightSum += list[i].Weight;
+            if (weightSum > weight)
             {
                 return list[i];
             }
@@ -262,12 +261,12 @@ public static class Utils
 
         weight = VELBEVEX.Common.Random(weight);
 
-        int resultIndex = 0;
+        int weightSum = 0;
         // Same running-sum pick as the array version, over the whole list.
         for (int i = 0; i < list.Count; i++)
         {
-            resultIndex += list[i].Weight;
-            if (resultIndex > weight)
+            weightSum += list[i].Weight;
+            if (weightSum > weight)
             {
                 return list[i];
             }
@@ -418,15 +417,15 @@ public static class Utils
         }
 
         //类似List.RemoveAll：以删除需求为前提，遍历List中每项element，满足删除的条件移动到index=i 的位置
-        int tagGuildListCount = list.Count;
+        int count = list.Count;
         // Removes in place in one pass. Nothing moves until the first match is found.
-        for (int i = 0; i < tagGuildListCount; i++)
+        for (int i = 0; i < count; i++)
         {
             if (func(list[i]))
             {
                 // offset is the slot of the first removed item, and i moves past it.
                 int offset = i++;
-                for (; i < tagGuildListCount; ++i)
+                for (; i < count; ++i)
                 {
                     if (!func(list[i]))
                     {
@@ -437,7 +436,7 @@ public static class Utils
                 }
                 // Cuts off the tail left behind by the shifted items, giving [1,3] in the example
                 // above.
-                list.RemoveRange(offset, tagGuildListCount - offset);
+                list.RemoveRange(offset, count - offset);
                 break;
             }
         }
@@ -451,14 +450,14 @@ public static class Utils
         }
 
         //类似List.RemoveAll：以删除需求为前提，遍历List中每项element，满足删除的条件移动到index=i 的位置
-        int tagGuildListCount = list.Count;
-        for (int i = 0; i < tagGuildListCount; i++)
+        int count = list.Count;
+        for (int i = 0; i < count; i++)
         {
             if (func(list[i]))
             {
                 OnInvoke(list[i]);
                 int offset = i++;
-                for (; i < tagGuildListCount; ++i)
+                for (; i < count; ++i)
                 {
                     if (!func(list[i]))
                     {
@@ -469,7 +468,7 @@ public static class Utils
                         OnInvoke(list[i]);
                     }
                 }
-                list.RemoveRange(offset, tagGuildListCount - offset);
+                list.RemoveRange(offset, count - offset);
                 break;
             }
         }
