@@ -79,10 +79,10 @@ public class AutoScaleGroup : MonoBehaviour
                 break;
             case ScaleMode.Effect:
                 // true includes inactive particle systems, so they are fitted too.
-                ParticleSystem[] childLights = transform.GetComponentsInChildren<ParticleSystem>(true);
-                foreach (var light in childLights)
+                ParticleSystem[] childParticles = transform.GetComponentsInChildren<ParticleSystem>(true);
+                foreach (var particle in childParticles)
                 {
-                    m_ScaleList.Add(new ScaleData() { transform = light.transform, beginScale = light.transform.localScale });
+                    m_ScaleList.Add(new ScaleData() { transform = particle.transform, beginScale = particle.transform.localScale });
                 }
                 break;
         }

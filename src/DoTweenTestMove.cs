@@ -13,17 +13,17 @@ public class DoTweenTestMove : MonoBehaviour
     public void StartAin()
     {
         var pos = new Vector3[3];
-        var pos1 = (Vector2)(transform.position + target.position) / 2;
-        var pos2 = (Vector2)(transform.position - target.position);
+        var midPos = (Vector2)(transform.position + target.position) / 2;
+        var vectorFromTo = (Vector2)(transform.position - target.position);
         // Rotating the offset by 90 degrees gives a direction perpendicular to the line between
         // the two points.
-        var pos22 = new Vector2(pos2.y, -pos2.x);
+        var verticalVector = new Vector2(vectorFromTo.y, -vectorFromTo.x);
         // Shifts the control point sideways off the straight line, so the Catmull-Rom path bends
         // through it.
-        pos1 += pos22.normalized * (VELBEVEX.Common.Random(10) - 5);
+        midPos += verticalVector.normalized * (VELBEVEX.Common.Random(10) - 5);
         pos[0] = transform.position;
         // Uses the target's z so the curve point stays in the target's depth plane.
-        pos[1] = new Vector3(pos1.x, pos1.y, target.transform.position.z);
+        pos[1] = new Vector3(midPos.x, midPos.y, target.transform.position.z);
         pos[2] = target.position;
         transform.DOPath(pos, 1.3f, PathType.CatmullRom, PathMode.Full3D, 10).SetEase(Ease.Linear)
             .onComplete = () =>

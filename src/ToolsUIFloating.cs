@@ -35,15 +35,15 @@ public class ToolsUIFloating : SingletonBase<ToolsUIFloating>
         {
             Vector3[] paths = new Vector3[3];
             // Offset along that perpendicular is Random(150) / 20; a roll of 100 gives 5 units.
-            float flag = (((float)VELBEVEX.Common.Random(150)) / 20);
+            float offset = (float)VELBEVEX.Common.Random(150) / 20;
             // Successive images bend to alternate sides of the straight line.
             if (!toright)
             {
-                flag *= -1;
+                offset *= -1;
             }
 
             toright = !toright;
-            Vector2 newPos = pos + verticalVectorNor * flag;
+            Vector2 newPos = pos + verticalVectorNor * offset;
 
             paths[0] = from;
 

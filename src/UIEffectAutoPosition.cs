@@ -61,10 +61,10 @@ public class UIEffectAutoPosition : VELBEVEX.Mono2Base {
         if (referenceVal.x == 0 || referenceVal.y == 0) {
             return;
         }
-        Vector2 newSize = referenceEffectsSizeVal;
-        newSize.x *= (rect.rect.width / referenceVal.x);
-        newSize.y *= (rect.rect.height / referenceVal.y);
-        selfRect.anchoredPosition = newSize;
+        Vector2 newPos = referenceEffectsSizeVal;
+        newPos.x *= (rect.rect.width / referenceVal.x);
+        newPos.y *= (rect.rect.height / referenceVal.y);
+        selfRect.anchoredPosition = newPos;
     }
 
     protected override void OnFixedUpdate() {

@@ -50,8 +50,8 @@ public class UITurntable : MonoBehaviour
             rotateAngle += 360;
         }
         // Two extra turns: 1020 degrees at 720 per second takes about 1.42 s, linear.
-        float flag = rotateAngle + 720;
-        firstRotate = transform.DORotate(new Vector3(0, 0, transform.localEulerAngles.z - flag), flag / rotateSpeed, RotateMode.FastBeyond360).SetEase(Ease.Linear).SetAutoKill(true).OnComplete(() =>
+        float turnAngle = rotateAngle + 720;
+        firstRotate = transform.DORotate(new Vector3(0, 0, transform.localEulerAngles.z - turnAngle), turnAngle / rotateSpeed, RotateMode.FastBeyond360).SetEase(Ease.Linear).SetAutoKill(true).OnComplete(() =>
         {
             // A further 720 degrees over 2 s with ease-out keeps the end angle on the target.
             secondRotate = transform.DORotate(new Vector3(0, 0, transform.localEulerAngles.z - 720), (2 * 720) / rotateSpeed, RotateMode.FastBeyond360).SetEase(Ease.OutQuad).SetAutoKill(true).OnComplete(() =>

@@ -11,7 +11,7 @@ public class UIUpAndDownMove : MonoBehaviour
     Sequence sequence;
     Vector2 pos;
     public float off = 10;
-    float posY1;
+    float upPosY;
 
     private void OnEnable()
     {
@@ -29,7 +29,7 @@ public class UIUpAndDownMove : MonoBehaviour
         isInit = true;
         rTf = transform as RectTransform;
         pos = rTf.anchoredPosition;
-        posY1 = pos.y + off;
+        upPosY = pos.y + off;
     }
 
     public void Begin()
@@ -40,7 +40,7 @@ public class UIUpAndDownMove : MonoBehaviour
         sequence = DOTween.Sequence();
         // Each cycle moves up by off and back, each leg Speed seconds; off 10, Speed 0.1 gives 0.2
         // s.
-        sequence.Append(rTf.DOAnchorPosY(posY1, Speed).SetEase(Ease.Linear));
+        sequence.Append(rTf.DOAnchorPosY(upPosY, Speed).SetEase(Ease.Linear));
         sequence.Append(rTf.DOAnchorPosY(pos.y, Speed).SetEase(Ease.Linear));
         sequence.SetLoops(-1);
         sequence.Play();

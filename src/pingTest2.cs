@@ -24,7 +24,7 @@ public class pingTest2 : MonoBehaviour
 		// stored and the next ping is scheduled 0.1 s later, forming a loop.
 		if (this.ping != null && (this.ping.isDone || Time.time > this.pingEndTime))
 		{
-			this.delayTime = (float)this.ping.time;
+			this.delayTime = this.ping.time;
 			this.ping.DestroyPing();
 			this.ping = null;
    			Debug.Log(">>>>>>>>>>>123123123123");
