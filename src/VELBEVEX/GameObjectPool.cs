@@ -77,7 +77,7 @@ namespace VELBEVEX
                 // without a resPath returns null here.
                 if (string.IsNullOrEmpty(resPath))
                 {
-                    Debug.LogError($"指定路径不存在");
+                    Debug.LogError("指定路径不存在");
                     return null;
                 }
                 // New instances are placed under the caller's parent if given, otherwise under the

@@ -46,21 +46,21 @@ namespace VELBEVEX.Timers
 
         public List<T> Get()
         {
-            var idx_ = idx;
-            var ver = idx ^ 1;
+            var filled = idx;
+            var next = idx ^ 1;
 
             // Clears the list returned by the previous Get, so that list is valid only until the
             // next call. Only one consumer should call Get.
-            queue[ver].Clear();
+            queue[next].Clear();
 
             lock (_lock)
             {
                 // With idx 0, adds go to list 0. Get clears list 1, sets idx to 1 and returns list
                 // 0.
-                idx = ver;
+                idx = next;
             }
 
-            return queue[idx_];
+            return queue[filled];
         }
     }
 }
