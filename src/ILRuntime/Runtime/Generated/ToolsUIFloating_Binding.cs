@@ -32,35 +32,35 @@ namespace ILRuntime.Runtime.Generated {
       // Arguments are read from the top down: the last parameter sits at esp-1 and the instance at
       // esp-7.
       ptr_of_this_method = ILRuntime.Runtime.Intepreter.ILIntepreter.Minus(__esp, 1);
-      System.Action<UnityEngine.UI.Image> @onFrameInit = (System.Action<UnityEngine.UI.Image>)typeof(System.Action<UnityEngine.UI.Image>).CheckCLRTypes((System.Object)ILRuntime.Runtime.Stack.StackObject.ToObject(ptr_of_this_method,__domain, __mStack));
+      System.Action<UnityEngine.UI.Image> @OnFloatingTo = (System.Action<UnityEngine.UI.Image>)typeof(System.Action<UnityEngine.UI.Image>).CheckCLRTypes((System.Object)ILRuntime.Runtime.Stack.StackObject.ToObject(ptr_of_this_method,__domain, __mStack));
       __intp.Free(ptr_of_this_method);
 
       ptr_of_this_method = ILRuntime.Runtime.Intepreter.ILIntepreter.Minus(__esp, 2);
-      System.Func<UnityEngine.UI.Image> @onReqFrame = (System.Func<UnityEngine.UI.Image>)typeof(System.Func<UnityEngine.UI.Image>).CheckCLRTypes((System.Object)ILRuntime.Runtime.Stack.StackObject.ToObject(ptr_of_this_method,__domain, __mStack));
+      System.Func<UnityEngine.UI.Image> @GetImage = (System.Func<UnityEngine.UI.Image>)typeof(System.Func<UnityEngine.UI.Image>).CheckCLRTypes((System.Object)ILRuntime.Runtime.Stack.StackObject.ToObject(ptr_of_this_method,__domain, __mStack));
       __intp.Free(ptr_of_this_method);
 
       ptr_of_this_method = ILRuntime.Runtime.Intepreter.ILIntepreter.Minus(__esp, 3);
-      UnityEngine.RectTransform @rectTrans = (UnityEngine.RectTransform)typeof(UnityEngine.RectTransform).CheckCLRTypes((System.Object)ILRuntime.Runtime.Stack.StackObject.ToObject(ptr_of_this_method,__domain, __mStack));
+      UnityEngine.RectTransform @parent = (UnityEngine.RectTransform)typeof(UnityEngine.RectTransform).CheckCLRTypes((System.Object)ILRuntime.Runtime.Stack.StackObject.ToObject(ptr_of_this_method,__domain, __mStack));
       __intp.Free(ptr_of_this_method);
 
       ptr_of_this_method = ILRuntime.Runtime.Intepreter.ILIntepreter.Minus(__esp, 4);
       // An int is held inline in the slot's Value, so there is no object to convert or free.
-      System.Int32 @layerOrder = ptr_of_this_method->Value;
+      System.Int32 @count = ptr_of_this_method->Value;
       ptr_of_this_method = ILRuntime.Runtime.Intepreter.ILIntepreter.Minus(__esp, 5);
-      UnityEngine.Vector3 @size; @size = default(UnityEngine.Vector3);
+      UnityEngine.Vector3 @to; @to = default(UnityEngine.Vector3);
       // A registered Vector3 binder reads the struct straight from the stack. Only the fallback
       // branch converts through an object and frees the slot here.
-      if (CLRBindings.s_UnityEngine_Vector3_Binding_Binder != null) {CLRBindings.s_UnityEngine_Vector3_Binding_Binder.ParseValue(ref @size, __intp, ptr_of_this_method, __mStack, true);
+      if (CLRBindings.s_UnityEngine_Vector3_Binding_Binder != null) {CLRBindings.s_UnityEngine_Vector3_Binding_Binder.ParseValue(ref @to, __intp, ptr_of_this_method, __mStack, true);
       } else {
-        @size = (UnityEngine.Vector3)typeof(UnityEngine.Vector3).CheckCLRTypes((System.Object)ILRuntime.Runtime.Stack.StackObject.ToObject(ptr_of_this_method,__domain, __mStack));
+        @to = (UnityEngine.Vector3)typeof(UnityEngine.Vector3).CheckCLRTypes((System.Object)ILRuntime.Runtime.Stack.StackObject.ToObject(ptr_of_this_method,__domain, __mStack));
       __intp.Free(ptr_of_this_method);
       }
 
       ptr_of_this_method = ILRuntime.Runtime.Intepreter.ILIntepreter.Minus(__esp, 6);
-      UnityEngine.Vector3 @pos; @pos = default(UnityEngine.Vector3);
-      if (CLRBindings.s_UnityEngine_Vector3_Binding_Binder != null) {CLRBindings.s_UnityEngine_Vector3_Binding_Binder.ParseValue(ref @pos, __intp, ptr_of_this_method, __mStack, true);
+      UnityEngine.Vector3 @from; @from = default(UnityEngine.Vector3);
+      if (CLRBindings.s_UnityEngine_Vector3_Binding_Binder != null) {CLRBindings.s_UnityEngine_Vector3_Binding_Binder.ParseValue(ref @from, __intp, ptr_of_this_method, __mStack, true);
       } else {
-        @pos = (UnityEngine.Vector3)typeof(UnityEngine.Vector3).CheckCLRTypes((System.Object)ILRuntime.Runtime.Stack.StackObject.ToObject(ptr_of_this_method,__domain, __mStack));
+        @from = (UnityEngine.Vector3)typeof(UnityEngine.Vector3).CheckCLRTypes((System.Object)ILRuntime.Runtime.Stack.StackObject.ToObject(ptr_of_this_method,__domain, __mStack));
       __intp.Free(ptr_of_this_method);
       }
 
@@ -68,7 +68,7 @@ namespace ILRuntime.Runtime.Generated {
       global::ToolsUIFloating instance_of_this_method = (global::ToolsUIFloating)typeof(global::ToolsUIFloating).CheckCLRTypes((System.Object)ILRuntime.Runtime.Stack.StackObject.ToObject(ptr_of_this_method,__domain, __mStack));
       __intp.Free(ptr_of_this_method);
 
-      instance_of_this_method.Floating(@pos, @size, @layerOrder, @rectTrans, @onReqFrame, @onFrameInit);
+      instance_of_this_method.Floating(@from, @to, @count, @parent, @GetImage, @OnFloatingTo);
 
       return __ret;
     }
